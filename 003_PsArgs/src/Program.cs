@@ -14,7 +14,7 @@ namespace PsArgs
         /// everything up to the next quote (quotes included), otherwise the run of non-whitespace
         /// characters. An unclosed leading quote falls through to the unquoted branch.
         /// </summary>
-        private static readonly Regex ExeRegex = new Regex("^(?(?=^\")(?<exe>^\"[^\"]*\")|(?<exe>[^\\s]*))",
+        private static readonly Regex ExeRegex = new Regex("^(?(?=^\"[^\"]*\")(?<exe>^\"[^\"]*\")|(?<exe>[^\\s]*))",
             RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
         private static void WriteLine(object name, string serviceName, object processId, object caption, object path,

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using TestSupport;
 using Xunit;
 
@@ -41,6 +42,36 @@ namespace PsArgs.Tests
                     process.Kill(true);
                     File.Delete(pidFile);
                     Directory.Delete(directory, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A command line that starts with a quote that is never closed: the first word is cut off
+        /// as the executable all the same, and the listing goes on.
+        /// </summary>
+        [Fact]
+        public void CutsAnUnclosedLeadingQuoteAsTheExecutable()
+        {
+            var startInfo = new ProcessStartInfo("bash") { ArgumentList = { "-c", "exec -a '\"psargs' sleep 60" } };
+            using (var process = Process.Start(startInfo))
+            {
+                try
+                {
+                    while (!File.ReadAllText($"/proc/{process.Id}/cmdline").StartsWith("\""))
+                    {
+                        Thread.Sleep(10);
+                    }
+
+                    var run = ProgramRun.Start("PsArgs");
+
+                    Assert.Equal(0, run.ExitCode);
+                    Assert.Contains(run.Output.Split(Environment.NewLine),
+                        line => line.StartsWith($"sleep\t\t{process.Id}\tsleep\t") && line.EndsWith("\t60"));
+                }
+                finally
+                {
+                    process.Kill(true);
                 }
             }
         }
