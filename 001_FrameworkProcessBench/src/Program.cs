@@ -34,10 +34,10 @@ namespace Framework.ProcessBench
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
 
-            Action print1 = () => Print(20000, Console.Out, "std");
-            Action print2 = () => Print(20000, Console.Error, "err");
+            Action printStd = () => Print(20000, Console.Out, "std");
+            Action printErr = () => Print(20000, Console.Error, "err");
 
-            List<Action> actions = new List<Action>() { print1, print2 };
+            List<Action> actions = new List<Action>() { printStd, printErr };
 
             // Both writers run concurrently, so the two 20000-line streams interleave and a
             // launcher must drain stdout and stderr together or risk blocking on a full pipe.
