@@ -51,15 +51,15 @@ namespace VirtualDeveloper {
             string[] lines = inputCode.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
             var sb = new StringBuilder();
             // Filler words are cycled in order, one per line, restarting after the last.
-            var randomEnumerator = new RoundRobinEnumerator<string>(newCodes);
+            var newCodesEnumerator = new RoundRobinEnumerator<string>(newCodes);
             foreach (string line in lines)
             {
                 // Both enumerators are advanced once per line before Current is read.
-                randomEnumerator.MoveNext();
+                newCodesEnumerator.MoveNext();
                 lineTransformersEnumerator.MoveNext();
                 // AppendLine writes Environment.NewLine, so output line endings follow the
                 // platform.
-                sb.AppendLine(lineTransformersEnumerator.Current.ModifyLine(line, randomEnumerator.Current));
+                sb.AppendLine(lineTransformersEnumerator.Current.ModifyLine(line, newCodesEnumerator.Current));
             }
             // Drops the final newline and any trailing whitespace on the last line.
             return sb.ToString().TrimEnd();
