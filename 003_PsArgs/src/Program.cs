@@ -32,11 +32,10 @@ namespace PsArgs
                 return s;
             }
 
-            var exe = ExeRegex.Matches(s).Cast<Match>().First().Groups["exe"].Value;
+            var exe = ExeRegex.Matches(s).First().Groups["exe"].Value;
             // Cuts off the executable token and trims the rest, e.g. "\"C:\\a b\\x.exe\" -v" gives
             // "-v".
-            var result = s.Substring(exe.Length).Trim();
-            return result;
+            return s.Substring(exe.Length).Trim();
         }
 
         private static string SafeToString(object o)
@@ -109,8 +108,8 @@ namespace PsArgs
         /// </summary>
         private static string GetServiceName(IEnumerable<KeyValuePair<int, string>> services, int pid)
         {
-            var result1 = services.Where(x => x.Key == pid).ToList();
-            return result1.Any() ? result1.First().Value : string.Empty;
+            var matches = services.Where(x => x.Key == pid).ToList();
+            return matches.Any() ? matches.First().Value : string.Empty;
         }
     }
 }
